@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Side-scroller movement on a 3D Rigidbody; only X and Y velocity are written.
+/// </summary>
+public class HeroColtrol : MonoBehaviour
+{
+    private Rigidbody HeroRd;
+    public float MoveSpeed;
+    public float JumpHeight;
+    private void Awake()
+    {
+        HeroRd = transform.GetComponent<Rigidbody>();
+    }
+
+    private void FixedUpdate()
+    {
+        float x = Input.GetAxis("Horizontal");
+        // With no horizontal input the existing X velocity is kept rather than zeroed.
+        if (!x.Equals(0))
+        {
+            HeroRd.velocity = new Vector2(x * MoveSpeed, HeroRd.velocity.y);
+        }
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            Vector3 vector= HeroRd.velocity;
+            // A jump is allowed only when vertical velocity is exactly zero, standing in for a
+            // ground check.
+            if (vector.y.Equals(0f))
+            {
+                HeroRd.velocity = new Vector2(HeroRd.velocity.x, JumpHeight);
+            }
+        }
+    }
+}

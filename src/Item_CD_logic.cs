@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Item_CD_logic : Items
+{
+    public float reduceCD=0.2f;
+    private void OnTriggerEnter(Collider other)
+    {
+        if(other.tag=="Player")
+        {
+            GameData.existItems.Remove(gameObject);
+            ReduceCD(other.gameObject, reduceCD);
+            gameObject.GetComponent<SpriteRenderer>().enabled = false;
+            GetComponentInChildren<ParticleSystem>().Stop();
+            StartCoroutine(Recover(3f, reduceCD, other.gameObject));
+            StartCoroutine(Dispose());
+        }
+    }
+}

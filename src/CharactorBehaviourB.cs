@@ -56,7 +56,20 @@ public class CharactorBehaviourB : MonoBehaviour
     protected CharacterController cc;
     protected void getInput()
     {
-        if (Input.GetKeyDown(KeyCode.UpArrow) || Player_State_Logic.control_player2_jump == 1)
+        getInput(KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.RightArrow, Player_State_Logic.control_player2_jump, Player_State_Logic.control_player2_move);
+    }
+    /// <summary>
+    /// The stop check comes first, so a held key still moves while the control value is 0.
+    /// </summary>
+    protected void getInput(KeyCode up_key, KeyCode left_key, KeyCode right_key, int control_jump, int control_move)
+    {
+        if (Input.GetKeyUp(left_key) || Input.GetKeyUp(right_key) || control_move == 0)
+        {
+            ox = 0f;
+            left.SetActive(false);
+            right.SetActive(false);
+        }
+        if (Input.GetKeyDown(up_key) || control_jump == 1)
         {
             if (cc.isGrounded == true)
             {
@@ -65,7 +78,7 @@ public class CharactorBehaviourB : MonoBehaviour
                 Destroy(go, 0.5f);
             }
         }
-        if (Input.GetKey(KeyCode.RightArrow) || Player_State_Logic.control_player2_move == 1)
+        if (Input.GetKey(right_key) || control_move == 1)
         {
             ox = 1f;
             if (cc.isGrounded == true)
@@ -73,7 +86,7 @@ public class CharactorBehaviourB : MonoBehaviour
                 right.SetActive(true);
             }
         }
-        if (Input.GetKey(KeyCode.LeftArrow) || Player_State_Logic.control_player2_move == -1)
+        if (Input.GetKey(left_key) || control_move == -1)
         {
             ox = -1f;
             if (cc.isGrounded == true)
@@ -81,15 +94,9 @@ public class CharactorBehaviourB : MonoBehaviour
                 left.SetActive(true);
             }
         }
-        if (Input.GetKey(KeyCode.UpArrow) || Player_State_Logic.control_player2_jump == 1)
+        if (Input.GetKey(up_key) || control_jump == 1)
         {
             oy = 1f;
-            left.SetActive(false);
-            right.SetActive(false);
-        }
-        if (Input.GetKeyUp(KeyCode.LeftArrow) || Input.GetKeyUp(KeyCode.RightArrow) || Player_State_Logic.control_player2_move == 0)
-        {
-            ox = 0f;
             left.SetActive(false);
             right.SetActive(false);
         }
@@ -129,5 +136,33 @@ public class CharactorBehaviourB : MonoBehaviour
 		}
 		// With gravity 20 at 60 fps, about 0.33 is removed per frame.
 		newSpeed.y -=gravity * Time.deltaTime;
+    }
+    void Start()
+    {
+        cc = GetComponent<CharacterController>();
+        pt = transform;
+    }
+    protected void move()
+    {
+        updateSpeed();
+        cc.Move(newSpeed * Time.deltaTime);
+    }
+    /// <summary>
+    /// Shows the jump effect on the character for half a second.
+    /// </summary>
+    public IEnumerator EatHPItem()
+    {
+        GameObject go = Instantiate(jump, transform, false);
+        yield return new WaitForSeconds(0.5f);
+        Destroy(go);
+    }
+    /// <summary>
+    /// Stuns the character as an empty spoon does. The stun runs on the character, so it ends even
+    /// when the bullet that started it is gone.
+    /// </summary>
+    public IEnumerator AimedByBullet()
+    {
+        StartCoroutine(Dizzy(cc));
+        yield break;
     }
 }

@@ -12,8 +12,8 @@ public class Item_CD_logic : Items
             ReduceCD(other.gameObject, reduceCD);
             gameObject.GetComponent<SpriteRenderer>().enabled = false;
             GetComponentInChildren<ParticleSystem>().Stop();
+            // Recover destroys the item once the cool-down is back; destroying it sooner would stop Recover.
             StartCoroutine(Recover(3f, reduceCD, other.gameObject));
-            StartCoroutine(Dispose());
         }
     }
 }

@@ -48,6 +48,7 @@ public class ItemsSpawn : MonoBehaviour
         rand_pos2.Add(new Vector3(-5.56f, 2.919f, 0f));
         rand_pos2.Add(new Vector3(27.6f, 24.21f, 0f));
         tr1 = gameObject.GetComponent<Transform>();
+        use_pos = SceneManager.GetActiveScene().name == "Game3" ? rand_pos2 : rand_pos1;
     }
 
     // Update is called once per frame

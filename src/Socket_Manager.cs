@@ -12,6 +12,7 @@ using UnityEngine.UI;
 public class Socket_Manager : MonoBehaviour {
     static private Message msg = new Message();//创建消息
     static private byte[] dataBuffer = new byte[1024];//数据缓冲器
+    public string server_ip = "203.0.113.10";//服务器地址
     public GameObject roomlist_text;
     public GameObject onlinelist_text;
     public static bool isPlayerComing = false;
@@ -99,6 +100,8 @@ public class Socket_Manager : MonoBehaviour {
                         ComingPlayerName = buffer[2];
                         //然后修改 isPlayerComing = true;显示在房间里
                         isPlayerComing = true;
+                        //传来的是自己的名字 自己就是后来的2号玩家
+                        Player_State_Logic.self_player_id = buffer[2] == mysql_conn.user ? 2 : 1;
                     }
                 }  
                 if (buffer[1] == "10")
@@ -415,7 +418,7 @@ public class Socket_Manager : MonoBehaviour {
         //socket连接
         clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         //socket通信
-        clientSocket.Connect(new IPEndPoint(IPAddress.Parse("203.0.113.10"), 24079));
+        clientSocket.Connect(new IPEndPoint(IPAddress.Parse(server_ip), 24079));
 
 
         //发送个第一条信息 告诉服务器玩家的id

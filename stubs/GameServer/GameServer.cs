@@ -43,7 +43,7 @@ public class GameServer
 
     public void Stop()
     {
-        listener.Stop();
+        listener?.Stop();
         lock (clients) clients.ForEach(c => c.socket.Close());
     }
 

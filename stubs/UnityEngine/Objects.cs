@@ -15,16 +15,11 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f) => EnginePlayer.destroys.Add((obj, Time.time + t));
 
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
-        {
-            GameObject copy = EnginePlayer.Copy(original, null, position);
-            return copy;
-        }
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) =>
+            EnginePlayer.Copy(original, null, position);
 
-        public static GameObject Instantiate(GameObject original, Transform parent, bool worldPositionStays)
-        {
-            return EnginePlayer.Copy(original, parent, null);
-        }
+        public static GameObject Instantiate(GameObject original, Transform parent, bool worldPositionStays) =>
+            EnginePlayer.Copy(original, parent, null);
     }
 
     public class GameObject : Object

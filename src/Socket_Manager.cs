@@ -145,12 +145,12 @@ public class Socket_Manager : MonoBehaviour {
                     if (buffer[2]== "2")
                     {
                         mysql_conn.player1_win_flag = true;
-                        UIMannger.player2_win_count++;
+                        UIMannger.player1_win_count++;
                     }
                     if (buffer[2] == "1")
                     {
                         mysql_conn.player2_win_flag = true;
-                        UIMannger.player1_win_count++;
+                        UIMannger.player2_win_count++;
                     }
                 }
                 if (buffer[3] == "11")

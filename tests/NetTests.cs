@@ -154,10 +154,10 @@ public class NetTests : GameTest
         peer.Send("3#1#1#4#2");
         Assert.True(Until(() => GameData.player1FatValue == 1));
 
-        int wins = UIMannger.player2_win_count;
+        int wins = UIMannger.player1_win_count;
         peer.Send("3#1#2#12");
         Assert.True(Until(() => TextOf("HUD").EndsWith("1P获胜")));
-        Assert.Equal(wins + 1, UIMannger.player2_win_count);
+        Assert.Equal(wins + 1, UIMannger.player1_win_count);
         peer.Send("1#0#" + first);
         Assert.True(Until(() => TextOf("message_box") == "1P退出了游戏"));
     }

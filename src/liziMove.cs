@@ -17,7 +17,7 @@ public class liziMove : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        if (Vector3.Distance(transform.position, enemy.transform.position) < distance)
+        if (!isMagnet && Vector3.Distance(transform.position, enemy.transform.position) < distance)
         {
             isMagnet = true;
             GetComponent<Throw_logic>().throw_flag = 0;

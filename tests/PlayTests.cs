@@ -202,6 +202,9 @@ public class PlayTests : GameTest
         Assert.False(right.GetComponent<CharacterController>().enabled);
         Do("wait 15");
         Assert.Equal(0.5f, Vector3.Distance(ball.transform.position, right.transform.position), 3);
+        // One stun of a second, not a new one each frame the bullet stays close.
+        Do("wait 40");
+        Assert.True(right.GetComponent<CharacterController>().enabled);
     }
 
     [Fact]

@@ -42,7 +42,7 @@ public class start_button_mannger : MonoBehaviour
     {
         mysql_conn.time_now = System.DateTime.Now.ToString();
         mysql_conn.message_body = send_text.GetComponent<InputField>().text;
-        // An empty input inserts nothing, so pressing refresh leaves the shown chat unchanged.
+        // An empty input inserts nothing; pressing refresh only queries the chat again.
         if (send_text.GetComponent<InputField>().text != "")
         {
             mysql_conn.conn_insert_chat();
@@ -51,6 +51,11 @@ public class start_button_mannger : MonoBehaviour
             chat_text.GetComponent<Text>().text = mysql_conn.chat_message;
             chat_text.GetComponent<RectTransform>().anchoredPosition = new Vector2(320, (float)0x3b9aca00);
             send_text.GetComponent<InputField>().text = "";
+        }
+        else
+        {
+            mysql_conn.conn_query_chat();
+            chat_text.GetComponent<Text>().text = mysql_conn.chat_message;
         }
     }
 }

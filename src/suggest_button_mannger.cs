@@ -40,7 +40,8 @@ public class suggest_button_mannger : MonoBehaviour
         if (send_text.GetComponent<InputField>().text != "")
         {
             mysql_conn.conn_insert_chat();
-            // No query follows the insert, so this shows whatever chat_message already held.
+            // Query again after the insert so the sent suggestion appears.
+            mysql_conn.conn_query_chat();
             chat_text.GetComponent<Text>().text = mysql_conn.chat_message;
             chat_text.GetComponent<RectTransform>().anchoredPosition = new Vector2(320, (float)0x3b9aca00);
             send_text.GetComponent<InputField>().text = "";

@@ -56,9 +56,12 @@ public class MenuTests : GameTest
         Assert.Equal("刷新", TextOf("button_text"));
 
         string shown = TextOf("chat_text");
+        mysql_conn.message_body = "在吗";
+        mysql_conn.conn_insert_chat();
         Do("click conn_send_message");
         mysql_conn.conn_query_chat();
-        Assert.Equal(shown, mysql_conn.chat_message);
+        Assert.Equal(shown + mysql_conn.user + " 早上：在吗\n", mysql_conn.chat_message);
+        Assert.Equal(mysql_conn.chat_message, TextOf("chat_text"));
 
         Do("type send_text 你好");
         Assert.Equal("发送", TextOf("button_text"));
@@ -88,6 +91,7 @@ public class MenuTests : GameTest
         Assert.Equal("发送", TextOf("button_text"));
         mysql_conn.conn_query_chat();
         Assert.EndsWith(mysql_conn.user + " " + mysql_conn.time_now + "：多加地图\n", mysql_conn.chat_message);
+        Assert.Equal(mysql_conn.chat_message, TextOf("chat_text"));
 
         Do("click return_login");
         Assert.Equal("login", Scene);

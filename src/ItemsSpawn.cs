@@ -61,6 +61,8 @@ public class ItemsSpawn : MonoBehaviour
         }
         if(timer > deltTime)
         {
+            //道具被拾取销毁后 场上就没有道具了
+            if (FindObjectOfType<Items>() == null) isHave = false;
             //产生道具
             if (isHave==false&&IsCreatItem()&&Player_State_Logic.self_player_id == 1)
             {

@@ -88,7 +88,7 @@ public class NetTests : GameTest
     }
 
     [Fact]
-    public void Room_lobby_lists_seats_the_second_player_and_starts_the_chosen_map()
+    public void Room_lobby_lists_seats_the_second_player_and_starts_the_chosen_map_where_player_one_rolls_the_items()
     {
         server.Start();
         string first = Account(), second = Account();
@@ -114,6 +114,15 @@ public class NetTests : GameTest
         Do("wait 10");
         Thread.Sleep(100);
         Assert.Null(peer.Got("3#1#1#11"));
+
+        // Player one's client rolls the items, the next one once the last is gone.
+        ItemsSpawn spawn = Find("ItemsSpawn").GetComponent<ItemsSpawn>();
+        spawn.generatProbility = 1f;
+        spawn.deltTime = 0.1f;
+        GameObject item = null;
+        Assert.True(Until(() => (item = EnginePlayer.Objects.FirstOrDefault(g => g.GetComponent<Items>() != null)) != null));
+        UnityEngine.Object.Destroy(item);
+        Assert.True(Until(() => EnginePlayer.Objects.Any(g => g.GetComponent<Items>() != null && g != item)));
     }
 
     [Fact]

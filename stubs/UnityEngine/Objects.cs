@@ -20,6 +20,9 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Transform parent, bool worldPositionStays) =>
             EnginePlayer.Copy(original, parent, null);
+
+        public static T FindObjectOfType<T>() where T : Object =>
+            EnginePlayer.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
     }
 
     public class GameObject : Object

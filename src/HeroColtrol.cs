@@ -8,9 +8,16 @@ public class HeroColtrol : MonoBehaviour
     private Rigidbody HeroRd;
     public float MoveSpeed;
     public float JumpHeight;
+    private bool jump_down;
     private void Awake()
     {
         HeroRd = transform.GetComponent<Rigidbody>();
+    }
+
+    // A key-down lasts one frame and FixedUpdate does not run every frame, so it is kept until the next step.
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Space)) jump_down = true;
     }
 
     private void FixedUpdate()
@@ -21,8 +28,9 @@ public class HeroColtrol : MonoBehaviour
         {
             HeroRd.velocity = new Vector2(x * MoveSpeed, HeroRd.velocity.y);
         }
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (jump_down)
         {
+            jump_down = false;
             Vector3 vector= HeroRd.velocity;
             // A jump is allowed only when vertical velocity is exactly zero, standing in for a
             // ground check.

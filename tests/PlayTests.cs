@@ -137,7 +137,7 @@ public class PlayTests : GameTest
         Rigidbody body = hero.GetComponent<Rigidbody>();
         Do("wait 1", "press D", "release D", "wait 5");
         Assert.Equal(4f, body.velocity.x);
-        Do("press Space");
+        Do("press Space", "wait 1");
         float up = body.velocity.y;
         Assert.Equal(6f - 9.81f * 0.02f, up, 3);
         Do("release Space", "press Space");

@@ -167,6 +167,7 @@ public class login_button_mannger : MonoBehaviour
     public void newlogin()
     {
         string temp1 = "亲爱的 " + mysql_conn.user + " 您好~";
+        information_welcome.GetComponent<Text>().text = temp1;
 
         panel_information.SetActive(true);
         panel_login.SetActive(false);

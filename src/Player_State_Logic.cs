@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Player_State_Logic : MonoBehaviour {
     public static bool islogin = false;
-    public static int Ai_leveli = 1;
+    public static int Ai_level = 1;
     public static int self_player_id = 1;
     public static int room_continue = 0;
 

@@ -60,7 +60,7 @@ public class login_button_mannger : MonoBehaviour
     public void Ai_Game_Start_easy()
     {
         Player_State_Logic.islogin = false;
-        Player_State_Logic.Ai_leveli = 0;
+        Player_State_Logic.Ai_level = 0;
         int level = Random.Range(0, 2);
         if (level == 0)
             SceneManager.LoadScene("Game");
@@ -74,7 +74,7 @@ public class login_button_mannger : MonoBehaviour
     public void Ai_Game_Start_middle()
     {
         Player_State_Logic.islogin = false;
-        Player_State_Logic.Ai_leveli = 1;
+        Player_State_Logic.Ai_level = 1;
         int level = Random.Range(0, 2);
         if (level == 0)
             SceneManager.LoadScene("Game");
@@ -87,7 +87,7 @@ public class login_button_mannger : MonoBehaviour
     public void Ai_Game_Start_diffcute()
     {
         Player_State_Logic.islogin = false;
-        Player_State_Logic.Ai_leveli = 2;
+        Player_State_Logic.Ai_level = 2;
         int level = Random.Range(0, 2);
         if (level == 0)
             SceneManager.LoadScene("Game");

@@ -31,7 +31,7 @@ public class MenuTests : GameTest
             Load("login");
             Do("click " + buttons[level]);
             Assert.Contains(Scene, new[] { "Game", "Game3" });
-            Assert.Equal(level, Player_State_Logic.Ai_leveli);
+            Assert.Equal(level, Player_State_Logic.Ai_level);
             Assert.False(Player_State_Logic.islogin);
         }
         string[] maps = { "Game", "Game2", "Game3" };

@@ -73,7 +73,7 @@ public class CharactorBehaviourB : MonoBehaviour
         {
             if (cc.isGrounded == true)
             {
-                GameObject go = Instantiate(jump, transform, false) as GameObject;
+                GameObject go = Instantiate(jump, transform, false);
                 go.transform.parent = go.transform.parent.parent;
                 Destroy(go, 0.5f);
             }

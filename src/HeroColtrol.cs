@@ -31,10 +31,9 @@ public class HeroColtrol : MonoBehaviour
         if (jump_down)
         {
             jump_down = false;
-            Vector3 vector= HeroRd.velocity;
             // A jump is allowed only when vertical velocity is exactly zero, standing in for a
             // ground check.
-            if (vector.y.Equals(0f))
+            if (HeroRd.velocity.y.Equals(0f))
             {
                 HeroRd.velocity = new Vector2(HeroRd.velocity.x, JumpHeight);
             }

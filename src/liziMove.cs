@@ -10,7 +10,7 @@ public class liziMove : MonoBehaviour
 
     void Start()
     {
-        enemyName = (int)GetComponent<Throw_logic>().host == 0 ? "PlayerRight": "PlayerLeft";
+        enemyName = GetComponent<Throw_logic>().host == Charactor.Left ? "PlayerRight": "PlayerLeft";
         enemy = GameObject.Find(enemyName);
     }
 

@@ -21,13 +21,13 @@ public class Socket_TCP_frame_synchronous : MonoBehaviour
     private string send_thing = "";
     void ICP_Frame_Synchronous()
     {
-        string a = string.Format("{0}{1}", "F", 3);
+        string format = string.Format("{0}{1}", "F", 3);
         if (Player_State_Logic.self_player_id == 1)
         {
             //4#自己房间id#发送(1或2)人物的位置信息#1#采用3f发送（小数有3位）
-            string x = tr.position.x.ToString(a);
-            string y=   tr.position.y.ToString(a);
-            string z = tr.position.z.ToString(a);
+            string x = tr.position.x.ToString(format);
+            string y=   tr.position.y.ToString(format);
+            string z = tr.position.z.ToString(format);
             string temp = "4#" + mysql_conn.selfRoomId + "#1#" +"1#"+x+"#"+y+"#"+z;
             if( temp!=send_thing)//发生了改变才发送tcp字符串
             {
@@ -58,9 +58,9 @@ public class Socket_TCP_frame_synchronous : MonoBehaviour
         {
             //如果自己是2号玩家发送自己的位置信息给1号玩家
             //4#自己房间id#发送(1或2)人物的位置信息#1#采用3f发送（小数有3位）
-            string x = player2_tr.position.x.ToString(a);
-            string y = player2_tr.position.y.ToString(a);
-            string z = player2_tr.position.z.ToString(a);
+            string x = player2_tr.position.x.ToString(format);
+            string y = player2_tr.position.y.ToString(format);
+            string z = player2_tr.position.z.ToString(format);
             string temp = "4#" + mysql_conn.selfRoomId +"#2#"+"1#"+ x + "#" + y + "#" + z;
             if (temp != send_thing)//发生了改变才发送tcp字符串
             {
